@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class LanguageManager : MonoBehaviour
+{
+
+    public Language CurrentLanguage { get; private set; }
+
+    [SerializeField]
+    private Language _currentLanguage;
+
+    [SerializeField]
+    private tk2dFontData[] _fonts;
+
+    /// <summary>
+    /// CurrentLanguage is only set when the serialized value is auto; unsupported system languages
+    /// fall back to English.
+    /// </summary>
+    void Awake()
+    {
+        if (_currentLanguage == Language.auto)
+        {
+
+            switch (Application.systemLanguage)
+            {
+                case SystemLanguage.Russian:
+                    CurrentLanguage = Language.rus;
+                    break;
+                case SystemLanguage.French:
+                    CurrentLanguage = Language.fra;
+                    break;
+                default:
+                    CurrentLanguage = Language.eng;
+                    break;
+            }
+        }
+    }
+
+    public string Suffix
+    {
+        // English uses unsuffixed asset names; other languages append "_" and the enum name, e.g.
+        // "_rus".
+        get { return _currentLanguage.ToString() == "eng" ? "" : "_" + _currentLanguage; }
+    }
+
+    /// <summary>
+    /// Matches the font asset name exactly and returns null when nothing matches.
+    /// </summary>
+    public tk2dFontData GetFont(string fontName)
+    {
+        foreach (var font in _fonts)
+        {
+            if (font.name == fontName)
+                return font;
+        }
+        return null;
+    }
+}

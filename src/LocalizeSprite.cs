@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class LocalizeSprite : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		Localize();
+	}
+
+	void OnEnable(){
+		Localize();
+	}
+
+	/// <summary>
+	/// Runs on Start and on every enable so a re-enabled sprite picks up the current language.
+	/// </summary>
+	public void Localize(){
+
+
+		var _sprite = GetComponent<tk2dSprite>();
+		var currentSprite = _sprite.CurrentSprite.name;
+		var localizedSprite = currentSprite + Game.Language.Suffix;
+		// An id of -1 means the collection has no localized sprite, so the base sprite stays.
+		if(_sprite.Collection.GetSpriteIdByName(localizedSprite)!=-1)
+			_sprite.SetSprite(localizedSprite);
+	}
+}
