@@ -98,7 +98,7 @@ public class Bullet : MonoBehaviour
 		{
 			// Splash bullets deal damage only in Die, so direct hits are skipped; the list stops a
 			// piercing bullet hitting the same enemy twice.
-			if (SplashRadius <= 0 && !_hitedEnemies.Contains(other.gameObject))
+			if (SplashRadius <= 0 && !_hitedEnemies.Contains(other.attachedRigidbody.gameObject))
 			{
 				_hitedEnemies.Add(other.attachedRigidbody.gameObject);
 				ApplyDamageOnTarget(other.attachedRigidbody.gameObject);

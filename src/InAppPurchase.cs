@@ -56,8 +56,9 @@ public class InAppPurchase
 
 	public void Purchase()
 	{
-		// Subscribes per purchase and unsubscribes only when a result for this product arrives, so
-		// repeated taps without a result stack duplicate handlers.
+		// Subscribes per purchase, dropping any handler left by an earlier tap, so one result is
+		// handled once.
+		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction -= OnPurchaseFlowFinishedAction;
 		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction += OnPurchaseFlowFinishedAction;
 		SA_Singleton<UM_InAppPurchaseManager>.instance.Purchase(Id);
 	}

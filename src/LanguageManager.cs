@@ -12,11 +12,12 @@ public class LanguageManager : MonoBehaviour
     private tk2dFontData[] _fonts;
 
     /// <summary>
-    /// CurrentLanguage is only set when the serialized value is auto; unsupported system languages
-    /// fall back to English.
+    /// A language chosen in the scene wins; auto detects the system language, and unsupported
+    /// system languages fall back to English.
     /// </summary>
     void Awake()
     {
+        CurrentLanguage = _currentLanguage;
         if (_currentLanguage == Language.auto)
         {
 
@@ -39,7 +40,7 @@ public class LanguageManager : MonoBehaviour
     {
         // English uses unsuffixed asset names; other languages append "_" and the enum name, e.g.
         // "_rus".
-        get { return _currentLanguage.ToString() == "eng" ? "" : "_" + _currentLanguage; }
+        get { return CurrentLanguage.ToString() == "eng" ? "" : "_" + CurrentLanguage; }
     }
 
     /// <summary>

@@ -311,6 +311,8 @@ public class LevelManager : MonoBehaviour
 		}
 		if (CurrentLevel == LevelScripts.Length)
 		{
+			TestAchievements();
+			SubmitScore();
 			ShowResults();
 		}
 		else

@@ -26,6 +26,10 @@ public class Sound : MonoBehaviour
 	SoundCollectionType _collectionType;
 	public SoundCollectionType CollectionType { get { return _collectionType; } }
 
+	[SerializeField]
+	SoundType _type;
+	public SoundType Type { get { return _type; } }
+
 	public AudioSource Source { get; private set; }
 
 	/// <summary>
@@ -38,8 +42,61 @@ public class Sound : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Volume's setter calls this, but the body is empty, so setting Volume changes no audio.
+	/// Sets the source's volume to this sound's, its collection's and the global volume multiplied.
 	/// </summary>
 	public void UpdateVolume(){
+		Source.volume = Volume * SoundCollection.Volume * Game.Sound.GlobalVolume;
+	}
+}
+
+/// <summary>
+/// Plays the Sound children of the Game object by type, each at its collection's volume.
+/// </summary>
+public class SoundManager : MonoBehaviour
+{
+	public SoundCollection[] Collections;
+
+	public float GlobalVolume = 1;
+
+	public bool SoundOn = true;
+
+	private Sound[] _sounds;
+
+	/// <summary>
+	/// Follows the time scale, so looped sounds slow down with the game.
+	/// </summary>
+	public float Pitch
+	{
+		get { return Time.timeScale; }
+	}
+
+	void Awake()
+	{
+		_sounds = GetComponentsInChildren<Sound>(true);
+		foreach (Sound sound in _sounds)
+		{
+			sound.SoundCollection = System.Array.Find(Collections, collection => collection.Type == sound.CollectionType);
+		}
+	}
+
+	public void PlaySound(SoundType type)
+	{
+		if (!SoundOn)
+		{
+			return;
+		}
+		foreach (Sound sound in _sounds)
+		{
+			if (sound.Type == type)
+			{
+				sound.UpdateVolume();
+				sound.Source.PlayOneShot(sound.Source.clip);
+			}
+		}
+	}
+
+	public void PlayRandomSound(params SoundType[] types)
+	{
+		PlaySound(types[Random.Range(0, types.Length)]);
 	}
 }

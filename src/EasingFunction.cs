@@ -1,0 +1,4 @@
+namespace MiratraTweenEngine
+{
+	public delegate float EasingFunction(float t);
+}

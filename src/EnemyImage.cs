@@ -1,0 +1,6 @@
+public enum EnemyImage
+{
+	Enemy1,
+	Enemy2,
+	Enemy3
+}

@@ -1,0 +1,6 @@
+public enum GamePlatform
+{
+	PC,
+	Android,
+	IOS
+}

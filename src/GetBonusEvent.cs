@@ -1,0 +1,4 @@
+public class GetBonusEvent
+{
+	public static readonly GetBonusEvent E = new GetBonusEvent();
+}

@@ -1,0 +1,4 @@
+public class GetCoinEvent
+{
+	public static readonly GetCoinEvent E = new GetCoinEvent();
+}

@@ -1,0 +1,4 @@
+public class GrazeEvent
+{
+	public static readonly GrazeEvent E = new GrazeEvent();
+}

@@ -1,0 +1,9 @@
+namespace LevelControllerPackage
+{
+	public enum HealthType
+	{
+		Normal,
+		Boss,
+		OnBackground
+	}
+}

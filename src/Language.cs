@@ -1,0 +1,7 @@
+public enum Language
+{
+	auto,
+	eng,
+	rus,
+	fra
+}

@@ -1,0 +1,9 @@
+public class LevelUpEvent
+{
+	public UpgradeType Type;
+
+	public LevelUpEvent(UpgradeType type)
+	{
+		Type = type;
+	}
+}

@@ -1,0 +1,9 @@
+namespace LevelParserV3
+{
+	public class Level_BossEwj : LevelScript
+	{
+		public Level_BossEwj() : base("BossEwj", 120)
+		{
+		}
+	}
+}

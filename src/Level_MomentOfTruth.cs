@@ -1,0 +1,9 @@
+namespace LevelParserV3
+{
+	public class Level_MomentOfTruth : LevelScript
+	{
+		public Level_MomentOfTruth() : base("MomentOfTruth", 120)
+		{
+		}
+	}
+}

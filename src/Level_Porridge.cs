@@ -1,0 +1,9 @@
+namespace LevelParserV3
+{
+	public class Level_Porridge : LevelScript
+	{
+		public Level_Porridge() : base("Porridge", 120)
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace LevelParserV3
+{
+	public class Level_StreetWise : LevelScript
+	{
+		public Level_StreetWise() : base("StreetWise", 120)
+		{
+		}
+	}
+}

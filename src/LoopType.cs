@@ -1,0 +1,8 @@
+namespace MiratraTweenEngine
+{
+	public enum LoopType
+	{
+		Restart,
+		PingPong
+	}
+}

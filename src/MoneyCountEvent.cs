@@ -1,0 +1,9 @@
+public class MoneyCountEvent
+{
+	public int Count;
+
+	public MoneyCountEvent(int count)
+	{
+		Count = count;
+	}
+}

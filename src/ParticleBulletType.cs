@@ -1,0 +1,7 @@
+public enum ParticleBulletType
+{
+	Smallest,
+	Small,
+	Medium,
+	Big
+}

@@ -1,0 +1,4 @@
+public class PlayerHitEvent
+{
+	public static readonly PlayerHitEvent E = new PlayerHitEvent();
+}

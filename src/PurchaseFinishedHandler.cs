@@ -1,0 +1,1 @@
+public delegate void PurchaseFinishedHandler(InAppPurchase purchase, bool success);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShopMenu : MonoBehaviour
+{
+	public GameObject InAppShop;
+}

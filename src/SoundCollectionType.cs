@@ -1,0 +1,6 @@
+public enum SoundCollectionType
+{
+	Game,
+	Tutorial,
+	Menu
+}

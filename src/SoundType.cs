@@ -1,0 +1,22 @@
+public enum SoundType
+{
+	GameBossExplosion,
+	GameExplosion0,
+	GameExplosion1,
+	GameExplosion2,
+	GameExplosion3,
+	GameGetHit,
+	GameGraze,
+	GameOMG,
+	GameRocketShotExplode,
+	GameSkillMenuHit,
+	GameVampire,
+	TutorialBelt,
+	TutorialBossHide,
+	TutorialBulletAppear,
+	TutorialHead,
+	TutorialHeartBeat,
+	TutorialNoMoney,
+	TutorialUpgrade,
+	TutorialWeapon
+}

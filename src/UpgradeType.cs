@@ -1,0 +1,6 @@
+public enum UpgradeType
+{
+	Health,
+	Bombs,
+	Weapons
+}
