@@ -59,7 +59,7 @@ public static class Program
 	/// <summary>The object's state and the public fields and properties of its components.</summary>
 	static string Inspect(string name)
 	{
-		GameObject go = Host.SceneObjects.FirstOrDefault(g => g.name == name);
+		GameObject go = Host.SceneObjects.OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => g.name == name);
 		if (go == null) return "No object named " + name;
 		string text = string.Format("{0}: active={1} position={2} scale={3}", name, go.activeInHierarchy, go.transform.position, go.transform.localScale);
 		foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform)))

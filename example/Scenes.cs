@@ -16,7 +16,8 @@ public static partial class Scenes
 
 	/// <summary>
 	/// Starts as the program does: the first scene's Game object, kept across loads, then the scene the arguments
-	/// name. Arguments: [scene] [--platform PC|Android|IOS] [--dev] [--demo] [--difficulty N] [--stage N] [--practice].
+	/// name. Arguments: [scene] [--platform PC|Android|IOS] [--dev] [--demo] [--difficulty N] [--stage N] [--practice]
+	/// [--language eng|rus|fra] (the language chosen in the scene; the system's when not given).
 	/// </summary>
 	public static void Boot(params string[] args)
 	{
@@ -28,11 +29,12 @@ public static partial class Scenes
 		Host.Scene("Tutorial", TutorialScene);
 		Host.Scene("Shop", ShopScene);
 		Host.Scene("Final", () => Obj("Final"));
-		Host.Build(() => BuildGame(platform, args.Contains("--dev"), args.Contains("--demo"), args.Contains("--practice"), int.Parse(arg("--stage", "0"))));
+		Host.Build(() => BuildGame(platform, args.Contains("--dev"), args.Contains("--demo"), args.Contains("--practice"), int.Parse(arg("--stage", "0")),
+			(Language)Enum.Parse(typeof(Language), arg("--language", "auto"))));
 		Application.LoadLevel(args.Length > 0 && !args[0].StartsWith("--") ? args[0] : "Game");
 	}
 
-	static void BuildGame(GamePlatform platform, bool dev, bool demo, bool practice, int stage)
+	static void BuildGame(GamePlatform platform, bool dev, bool demo, bool practice, int stage, Language language)
 	{
 		GameObject go = Obj("Game");
 		Game game = Add<Game>(go, "currentPlatform", platform, "_developementBuild", dev, "_demoBuild", demo);
@@ -48,7 +50,7 @@ public static partial class Scenes
 			"_particleBulletManager", Add<ParticleBulletManager>(go), "_scoreManager", Add<ScoreManager>(go),
 			"_levelManager", BuildLevelManager(go, practice, stage), "_socialManager", Add<SocialManager>(go),
 			"_cheatManager", Add<CheatManager>(go, "EnableCheats", dev, "MoneyPerCheat", 1000, "PitchDelta", 0.01f, "HUDFPSPrefab", Add<HUDFPS>(Prefab("HUDFPS"))),
-			"_languageManager", Add<LanguageManager>(go, "_fonts", new[] { "Main", "Main_rus", "Main_fra" }.Select(Font).ToArray()),
+			"_languageManager", Add<LanguageManager>(go, "_currentLanguage", language, "_fonts", new[] { "Main", "Main_rus", "Main_fra" }.Select(Font).ToArray()),
 			"_soundManager", Add<SoundManager>(go, "Collections", new[] { SoundCollectionType.Game, SoundCollectionType.Tutorial, SoundCollectionType.Menu }
 				.Select(t => new SoundCollection { Type = t, Volume = 1 }).ToArray()));
 		Add<LevelLoader>(Obj("LevelLoader"));
@@ -72,8 +74,9 @@ public static partial class Scenes
 		Add<NextLevelBanner>(banner, "Authors", new int[8], "Songs", new int[8], "StageSprite", Sprite(Obj("Stage", banner.transform), Enumerable.Range(0, 8).Select(i => "sma_stage_v" + i).ToArray()));
 		GameObject laser = Prefab("Laser", "Laser");
 		Add<BoxCollider>(laser, "size", new Vector3(20, 600, 10));
-		Enemy boss = EnemyPrefab("Boss", 3000);
+		Enemy boss = EnemyPrefab("Boss", 500);
 		boss.transform.position = new Vector3(0, 150, 0);
+		Add<BoxCollider>(Obj("Core", boss.transform, 0, 0, "Enemy"), "size", new Vector3(40, 40, 10));
 		Add<Boss>(boss.gameObject);
 		return Add<LevelManager>(go, "IsPractice", practice, "StartLevel", stage, "CurrentLevel", stage, "DemoCount", 2, "OMG", omg, "NextLevelBanner", banner,
 			"Explosion", Prefab("Explosion"), "Coin", coin, "EnemyPrefab", EnemyPrefab("Enemy", 100), "LaserPrefab", Add<Laser>(laser),
@@ -173,7 +176,7 @@ public static partial class Scenes
 		ship.name = "Ship";
 		ship.transform.position = new Vector3(0, -150, 0);
 		BuildFocusMenu();
-		Add<Equalizer>(Obj("Equalizer", null, 0, 200), "EqualizerBarPrefab", Prefab("EqualizerBar"), "BarCount", 16, "Width", 320f);
+		Add<Equalizer>(Obj("Equalizer", null, 0, 200), "EqualizerBarPrefab", Prefab("EqualizerBar"), "BarCount", 16, "Width", 320f, "FFTLevel", 10);
 		Add<DanceManAnimator>(Animator(Obj("DanceMan", null, -250, -150), Enumerable.Range(1, 7).Select(i => Clip("Dance" + i, 8, true))
 			.Concat(new[] { Clip("DanceStand", 1, true), Clip("Dance_died", 4, false) }).ToArray()).gameObject);
 		GameObject bar = Obj("BossHealthBar", null, 0, 230);
@@ -196,11 +199,13 @@ public static partial class Scenes
 		GameObject holder = Obj("MenuHolder", focus.transform);
 		holder.SetActive(false);
 		GameObject skillPanel = Obj("SkillPanel", holder.transform, 150, 0), bombPanel = Obj("BombPanel", holder.transform, -150, 0);
-		tk2dSprite skill = Button("SkillButton", skillPanel.transform, focus, "OnSkillClick", new[] { "p_noskill" }.Concat(Game.Upgrade.Ships.Select(s => "p_skill_" + s.ID)).ToArray());
+		tk2dSprite skill = Button("SkillButton", skillPanel.transform, focus, "OnSkillClick", new[] { "p_noskill" }.Concat(Game.Upgrade.Ships.SelectMany(s => new[] { "p_skill_" + s.ID, "p_skill_" + s.ID + "_rus" })).ToArray());
 		Add<LocalizeSprite>(skill.gameObject);
 		Add<FocusMenu>(focus, "Acceleration", 5f, "Fade", Sprite(Obj("Fade", focus.transform)), "MenuHolder", holder, "SkillButton", skill,
 			"BombButton", Button("BombButton", bombPanel.transform, focus, "OnBombClick", "bomb"), "BombPanel", bombPanel, "SkillPanel", skillPanel,
-			"TapText", Obj("TapText", holder.transform), "BombPanelIcon", Animator(Obj("BombIcon", bombPanel.transform), Clip("BombAnim", 8, true), Clip("BombExplodeAnim", 8, false)));
+			"TapText", Add<LocalizeTextMesh>(Add<tk2dTextMesh>(Obj("TapText", holder.transform), "font", Font("Main")).gameObject, "_text", new LocalizedText { _eng = "_eng", _rus = "_rus", _fra = "_fra" }).gameObject,
+			"BombPanelIcon", Animator(Obj("BombIcon", bombPanel.transform), Clip("BombAnim", 8, true), Clip("BombAnim_rus", 8, true), Clip("BombExplodeAnim", 8, false))
+				.Also(a => Add<LocalizeAnimation>(a.gameObject)));
 	}
 
 	static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, string layer = "Default")

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The current stage's ship, health and focus menu; each registers itself in its Awake.
+/// The current stage's ship, health and focus menu; each registers itself when it wakes or starts.
 /// </summary>
 public class PlayerManager : MonoBehaviour
 {

@@ -53,7 +53,7 @@ public class ShipButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// An owned ship is chosen; otherwise Unlock buys it if the money is there.
+	/// An owned ship is chosen; otherwise Unlock buys it if the money is there, once its difficulty is beaten.
 	/// </summary>
 	public void OnBuyClick()
 	{
@@ -61,7 +61,7 @@ public class ShipButton : MonoBehaviour
 		{
 			Game.Upgrade.CurrentShip = _ship;
 		}
-		else
+		else if (_ship.DifficultyConditionSatisfied)
 		{
 			_ship.Unlock();
 		}

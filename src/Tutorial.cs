@@ -25,8 +25,12 @@ public class Tutorial : MonoBehaviour
 		IsTutorialSkiped = false;
 	}
 
+	/// <summary>
+	/// The focus menu stays hidden until a stage shows it.
+	/// </summary>
 	private void Start()
 	{
+		Game.Player.Focus.gameObject.SetActive(false);
 		_stages[0].SetActive(true);
 	}
 

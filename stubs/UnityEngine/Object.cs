@@ -114,8 +114,9 @@ namespace UnityEngine
 			{
 				if (_enabled == value) return;
 				_enabled = value;
-				if (_awoken && gameObject.activeInHierarchy && gameObject.Live) Host.Send(this, value ? "OnEnable" : "OnDisable");
-				_enabledCalled = value && _awoken;
+				if (!_awoken || !gameObject.activeInHierarchy || !gameObject.Live) return;
+				_enabledCalled = value;
+				Host.Send(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
 	}
