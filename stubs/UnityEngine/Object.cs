@@ -126,7 +126,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return Host.StartCoroutine(this, (IEnumerator)Host.Call(this, methodName, null), methodName); }
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in Host.Coroutines) if (c.Owner == this && c.Name == methodName) c.Done = true; }
-		public void Invoke(string methodName, float time) { Host.Invokes.Add(new KeyValuePair<Object, float>(this, Time.time + time), methodName); }
+		public void Invoke(string methodName, float time) { Host.Invokes.Add(Tuple.Create((Object)this, Time.time + time, methodName)); }
 	}
 
 	public class ScriptableObject : Object
@@ -158,7 +158,6 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public int childCount { get { return _children.Count; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -185,7 +184,6 @@ namespace UnityEngine
 		}
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-		public Transform GetChild(int index) { return _children[index]; }
 		public IEnumerator GetEnumerator() { return _children.ToList().GetEnumerator(); }
 	}
 

@@ -103,7 +103,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 		public static bool runInBackground { get; set; }
-		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
 
 		/// <summary>From the LANG environment variable, as the operating system tells it.</summary>
