@@ -35,12 +35,4 @@ public class Coin : MonoBehaviour
 	{
 		Game.Money.Earn(_value);
 	}
-
-	private void Update()
-	{
-		if (transform.position.y < -300)
-		{
-			Destroy(gameObject);
-		}
-	}
 }
