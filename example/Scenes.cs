@@ -76,7 +76,6 @@ public static partial class Scenes
 		Add<BoxCollider>(laser, "size", new Vector3(20, 600, 10));
 		Enemy boss = EnemyPrefab("Boss", 500);
 		boss.transform.position = new Vector3(0, 150, 0);
-		Add<BoxCollider>(Obj("Core", boss.transform, 0, 0, "Enemy"), "size", new Vector3(40, 40, 10));
 		Add<Boss>(boss.gameObject);
 		return Add<LevelManager>(go, "IsPractice", practice, "StartLevel", stage, "CurrentLevel", stage, "DemoCount", 2, "OMG", omg, "NextLevelBanner", banner,
 			"Explosion", Prefab("Explosion"), "Coin", coin, "EnemyPrefab", EnemyPrefab("Enemy", 100), "LaserPrefab", Add<Laser>(laser),
@@ -96,17 +95,21 @@ public static partial class Scenes
 		return Add<Enemy>(enemy, "Image", image);
 	}
 
-	/// <summary>The ship data: one free, one bought with coins, one behind a difficulty, one behind all of them.</summary>
+	/// <summary>
+	/// The ship data: one free, one bought with coins, one behind a difficulty, one behind all of them; each with
+	/// a small chance to evade a hit.
+	/// </summary>
 	static ShopShip[] Ships()
 	{
 		GameObject drone = Obj("Drone");
 		Add<OrientToMoveDirection>(drone);
 		return new[]
 		{
-			Ship("Vampire", 0, 0, Skill<CloseCombatSkill>(), Bullet("Bullet")),
-			Ship("Piercer", 1000, 0, drone, Bullet("PiercingBullet", "MoveThroughTarget", true)),
-			Ship("Rocket", 0, 1, Skill<KillBossSkill>(), Bullet("Rocket", "SplashRadius", 60f)),
-			Ship("Magnet", 0, -1, Skill<CoinMagnet>(), Bullet("HomingBullet", "MaxHoming", 180f))
+			Ship("Vampire", 0, 0, 0.05f, Skill<CloseCombatSkill>(), Bullet("Bullet")),
+			Ship("Piercer", 1000, 0, 0.1f, drone, Bullet("PiercingBullet", "MoveThroughTarget", true)),
+			Ship("Rocket", 0, 1, 0.05f, Skill<KillBossSkill>(), Bullet("Rocket", "SplashRadius", 60f).Also(r => Add<BurstBullet>(r.gameObject, "BulletCount", 6,
+				"BulletPrefab", Bullet("RocketShard", "Power", 5, "BossPower", 5, "LifeTime", 0.5f).gameObject, "BurstTime", 0.3f, "ExplodeEffect", Prefab("RocketExplode")))),
+			Ship("Magnet", 0, -1, 0.15f, Skill<CoinMagnet>(), Bullet("HomingBullet", "MaxHoming", 180f))
 		};
 	}
 
@@ -141,9 +144,10 @@ public static partial class Scenes
 		return Set(Add<Bullet>(bullet, "Speed", 600f, "Power", 10, "BossPower", 10, "Target", Mask("Enemy"), "LifeTime", 1.5f), fields);
 	}
 
-	static ShopShip Ship(string id, int cost, int difficulty, GameObject skill, Bullet bullet)
+	static ShopShip Ship(string id, int cost, int difficulty, float evadeChance, GameObject skill, Bullet bullet)
 	{
 		GameObject ship = Prefab(id);
+		ship.transform.position = new Vector3(0, -150, 0);
 		skill.transform.SetParent(ship.transform, false);
 		skill.SetActive(false);
 		if (skill.name == "Drone")
@@ -151,12 +155,13 @@ public static partial class Scenes
 			Add<DroneSkill>(skill, "Parent", ship.transform, "DistanceToParent", 40f);
 			Add<Gun>(skill, "BulletPrefab", bullet, "FireInterval", 0.2f);
 		}
-		Add<PlayerHealth>(ship, "HitShakeAmount", 5f, "ShakeTime", 0.3f, "MaxShieldSize", 100f, "ShieldTime", 2f, "ShieldGrowTime", 0.2f,
+		Add<PlayerHealth>(ship, "EvadeChance", evadeChance, "HitShakeAmount", 5f, "ShakeTime", 0.3f, "MaxShieldSize", 100f, "ShieldTime", 2f, "ShieldGrowTime", 0.2f,
 			"ShieldImage", Sprite(Obj("Shield", ship.transform)), "HitEffect", Add<ParticleSystem>(ship),
 			"ShieldSizeCurve", new AnimationCurve(new Keyframe(0, 0, 0, 4), new Keyframe(1, 1)), "GrazeDistance", 25f, "GrazeEffectPrefab", Prefab("GrazeEffect"));
 		Add<Gun>(ship, "BulletPrefab", bullet, "FireInterval", 0.1f);
 		Add<ObjectSkill>(ship, "SkillObject", skill, "Duration", 5f, "MaxEnergy", 10f, "ButtonImageName", "p_skill_" + id);
 		Magnet(Obj("Magnet", ship.transform), 60);
+		Add<Follow>(Obj("ShipShadow", ship.transform), "Target", ship.transform, "FrameDelay", 5, "Offset", new Vector3(0, -10, 1));
 		PlayerShip prefab = Add<PlayerShip>(ship, "Image", Add<FlashSprite>(Obj("Image", ship.transform), "AnimationList", Animations(1, id)));
 		ShopShip data = ScriptableObject.CreateInstance<ShopShip>();
 		data.name = id;
@@ -164,7 +169,7 @@ public static partial class Scenes
 			"_difficultyRequirement", difficulty, "_prefab", prefab, "_upgradeCost", new[] { 0, 100, 200, 400 });
 	}
 
-	/// <summary>A stage: the camera, the level player, the current ship, the focus menu, the equalizer, the dancer and the game's GUI.</summary>
+	/// <summary>A stage: the camera, the level player (which creates the current ship), the focus menu, the equalizer, the dancer and the game's GUI.</summary>
 	static void GameScene()
 	{
 		GameObject camera = Obj("Main Camera");
@@ -172,9 +177,6 @@ public static partial class Scenes
 		Add<Camera>(camera);
 		Add<Perspective2DSortMode>(camera);
 		Add<LevelPlayer>(Obj("LevelPlayer"));
-		PlayerShip ship = Object.Instantiate(Game.Upgrade.CurrentShip.Prefab);
-		ship.name = "Ship";
-		ship.transform.position = new Vector3(0, -150, 0);
 		BuildFocusMenu();
 		Add<Equalizer>(Obj("Equalizer", null, 0, 200), "EqualizerBarPrefab", Prefab("EqualizerBar"), "BarCount", 16, "Width", 320f, "FFTLevel", 10);
 		Add<DanceManAnimator>(Animator(Obj("DanceMan", null, -250, -150), Enumerable.Range(1, 7).Select(i => Clip("Dance" + i, 8, true))
@@ -185,7 +187,6 @@ public static partial class Scenes
 		GameObject gui = Obj("GameGUI");
 		Add<GameMenu>(gui, "LevelCompleteMenu", Obj("LevelCompleteMenu", gui.transform).Also(m => m.SetActive(false)),
 			"LevelDemoCompleteMenu", Obj("LevelDemoCompleteMenu", gui.transform).Also(m => m.SetActive(false)));
-		Add<Follow>(Obj("ShipShadow"), "Target", ship.transform, "FrameDelay", 5, "Offset", new Vector3(0, -10, 1));
 		Add<Move>(Obj("Stars", null, 0, 240), "Direction", new Vector3(0, -20, 0));
 		GameObject engine = Obj("Engine");
 		Add<AudioSource>(engine, "clip", AudioClip.Create("Engine", 1000, 1, 1000, false), "loop", true);

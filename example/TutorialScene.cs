@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 public static partial class Scenes
 {
 	/// <summary>
-	/// The tutorial: camera, level player, the current ship, the focus menu (hidden by the tutorial until a stage shows
+	/// The tutorial: camera, level player (which creates the current ship), the focus menu (hidden by the tutorial until a stage shows
 	/// it), the bomb flash, the dialog and the six stages with the objects and buttons they name (each line's text is
 	/// its field name).
 	/// </summary>
@@ -15,7 +15,6 @@ public static partial class Scenes
 	{
 		Add<Camera>(Obj("Main Camera")).transform.position = new Vector3(0, 0, -10);
 		Add<LevelPlayer>(Obj("LevelPlayer"));
-		Object.Instantiate(Game.Upgrade.CurrentShip.Prefab).Also(s => s.name = "Ship").transform.position = new Vector3(0, -150, 0);
 		BuildFocusMenu();
 		Add<BombFlash>(Obj("BombFlash"), "BombPrefab", Add<Bomb>(Prefab("Bomb")), "FlashTime", 0.5f);
 		GameObject tutorial = Obj("Tutorial"), dialog = Obj("Dialog", tutorial.transform), panel = Obj("Panel", dialog.transform);

@@ -20,7 +20,6 @@ public class CoinMagnet : MonoBehaviour
     }
 
     IEnumerator Collect(Collider coin) {
-        NEvent.Dispatch<GetCoinEvent>(Game.GameObject, GetCoinEvent.E);
         // Kinematic stops physics from fighting the manual MoveTowards steps.
         coin.GetComponent<Rigidbody>().isKinematic = true;
         coin.GetComponent<Collider>().enabled = false;				

@@ -135,13 +135,13 @@ public class Equalizer : MonoBehaviour
 	private void UpdateQueue()
 	{
 		if (AudioTime < 0.001f) AudioTime = 0.001f;
-		// Keeps ceil-ish QueueSize + 1 frames; the oldest frame's fractional weight is subtracted
-		// later when drawing.
-		while (QueueSize + 1 < _samplesQueue.Count)
+		// Keeps the whole count of QueueSize + 1 frames that drawing divides by; the oldest frame's
+		// fractional weight is subtracted later when drawing.
+		while ((int)(QueueSize + 1) < _samplesQueue.Count)
 		{
 			Dequeue();
 		}
-		while (QueueSize + 1 > _samplesQueue.Count)
+		while ((int)(QueueSize + 1) > _samplesQueue.Count)
 		{
 			Enqueue(new float[_FFTSize]);
 		}

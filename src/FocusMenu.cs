@@ -20,11 +20,14 @@ public class FocusMenu : MonoBehaviour
     private const float SlowSpeed = 0.1f;
     private float _forcedSpeedUp = 1f;
     private bool _isAnimating;
+    private Vector3 _skillPanelPosition, _bombPanelPosition;
 
     private void Start()
     {
         TargetSpeed = 1;
         Game.Player.Focus = this;
+        _skillPanelPosition = SkillPanel.transform.localPosition;
+        _bombPanelPosition = BombPanel.transform.localPosition;
     }
 
     public void FastCurrentToTarget() {
@@ -55,6 +58,9 @@ public class FocusMenu : MonoBehaviour
 
         if (TargetSpeed == SlowSpeed)
         {
+            // The panels come back from where the last hide moved them, its tweens being over by now.
+            SkillPanel.transform.localPosition = _skillPanelPosition;
+            BombPanel.transform.localPosition = _bombPanelPosition;
             MenuHolder.SetActive(true);
         }
 

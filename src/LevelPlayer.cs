@@ -4,8 +4,8 @@ using UnityEngine;
 namespace LevelParserV3
 {
 	/// <summary>
-	/// Plays the current stage: its track, banner, boss and dancer; wins when a stage without a
-	/// boss ends its track or when the boss bar is empty.
+	/// Creates the chosen ship and plays the current stage: its track, banner, boss, dancer and
+	/// script; wins when a stage without a boss ends its track or when the boss bar is empty.
 	/// </summary>
 	public class LevelPlayer : MonoBehaviour
 	{
@@ -28,6 +28,7 @@ namespace LevelParserV3
 		private void Awake()
 		{
 			Main = this;
+			Instantiate(Game.Upgrade.CurrentShip.Prefab);
 		}
 
 		private void Start()
@@ -52,6 +53,7 @@ namespace LevelParserV3
 			}
 			DanceManAnimator.Main.BPM = script.Tempo;
 			DanceManAnimator.Main.CurrentMovement = (DanceManMovement)(Game.Level.CurrentLevel % 7 + 1);
+			script.Launch();
 			LevelLaunched = true;
 		}
 
@@ -66,6 +68,7 @@ namespace LevelParserV3
 				FirstMusicLap = false;
 			}
 			_musicTime = Game.Music.Source.time;
+			Game.Level.CurrentLevelScript.Play(Time.deltaTime);
 			if (IsBoss ? BossHealthBar.Main.Current <= 0 : !Game.Music.Source.isPlaying)
 			{
 				Game.Level.Win();

@@ -51,6 +51,29 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
+	public void TheStageScriptSendsAnEnemyToShootDownForCoinsThenALaserAndBulletsAtTheShip()
+	{
+		WriteWav("Infiltration", 12, 0);
+		Scenes.Boot("Game");
+		Game.Player.Health.EvadeChance = 0;
+		Type("mouse 320 240", "press", "wait 2.1");
+		Enemy enemy = UObject.FindObjectOfType<Enemy>();
+		Type("mouse " + (int)(320 + enemy.transform.position.x) + " 240", "wait 1.5");
+		Assert.False(enemy.IsAlive());
+		Type("mouse " + (int)(320 + enemy.transform.position.x) + " 440", "wait 0.5");
+		Assert.Equal(3 + 5 + 2, Game.Money.Current);
+		Assert.Equal(6, Game.ScoreManager.GetScore());
+		Type("mouse " + (int)(320 + UObject.FindObjectOfType<Laser>().transform.position.x) + " 240", "wait 0.2");
+		Assert.Equal(1, Game.ScoreManager.DeathCount);
+		Type("wait 5");
+		Assert.Equal(2, Game.ScoreManager.DeathCount);
+		Assert.Contains(Host.SceneObjects, g => g.name == "GrazeEffect(Clone)");
+		Type("wait 3");
+		Assert.Equal(1, Game.Level.CurrentLevel);
+		Assert.Empty(UObject.FindObjectsOfType<Enemy>());
+	}
+
+	[Fact]
 	public void PracticeAndDemoEndInTheirMenusAndReplayingAnEarlierStageKeepsTheUnlockedOne()
 	{
 		PlayerPrefs.SetInt("1.MaxLevel", 5);
@@ -95,9 +118,9 @@ public class StageTests : GameTest
 		Scenes.Boot("Game", "--stage", "3");
 		Type("mouse 320 240", "press", "wait 0.1", "mouse 400 240", "wait 0.1");
 		Assert.Equal(80, ShipAt.x, 3);
-		Type("mouse 5000 240", "wait 10");
+		Type("mouse 5000 240", "wait 0.1");
 		Assert.Equal(LevelScript.shw * 1.05f - 55, ShipAt.x, 3);
-		Type("release", "wait 1");
+		Type("wait 10", "release", "wait 1");
 		Assert.Equal(0.1f, Time.timeScale, 3);
 		Assert.True(Object("MenuHolder").activeSelf);
 		Shoot(100);
@@ -107,7 +130,9 @@ public class StageTests : GameTest
 		Assert.Empty(Game.ParticleBullets.GetBullets());
 		Assert.Equal(0, Game.Player.Ship.BombCount);
 
-		Type("press", "wait 0.1", "release", "wait 1", "click SkillButton", "wait 1");
+		Type("press", "wait 0.1", "release", "wait 1");
+		Assert.Equal(-150, Object("BombButton").transform.position.x, 3);
+		Type("click SkillButton", "wait 1");
 		ActiveSkill skill = Game.Player.Ship.ActiveSkill;
 		Assert.True(skill.IsActivated && Object("CloseCombatSkill").activeSelf);
 		Assert.InRange(skill.Energy, 1, 9.5f);
@@ -136,7 +161,7 @@ public class StageTests : GameTest
 	[Fact]
 	public void HitRadiusFollowsTheBulletTypeTheShieldBlocksAndAnEvadeTakesNothing()
 	{
-		Scenes.Boot("Game", "--stage", "3");
+		Scenes.Boot("Game");
 		Shoot(8);
 		Type("wait 0.5");
 		Assert.Equal(2, Game.Player.Health.Current);
@@ -172,6 +197,10 @@ public class StageTests : GameTest
 		Assert.Equal(490, BossHealthBar.Main.Current);
 		Assert.Equal(500, boss.GetComponent<Health>().Current);
 		Assert.Equal(new[] { 90, 90, 100 }, new[] { near, hit, far }.Select(e => e.GetComponent<Health>().Current));
+		Assert.Single(Host.SceneObjects, g => g.name == "RocketExplode(Clone)");
+		Fire(2, 0);
+		Type("wait 0.4");
+		Assert.Equal(6, Host.SceneObjects.Count(g => g.name == "RocketShard(Clone)"));
 
 		boss.SetHealthType(HealthType.OnBackground);
 		NEvent.Dispatch(boss.gameObject, new HitEvent(100, Vector3.zero));

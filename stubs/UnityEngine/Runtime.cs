@@ -166,8 +166,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Host.Errors.Add(message + ""); Console.WriteLine("Error: " + message); }
+		public static void Log(object message) { Console.Error.WriteLine(message); }
+		public static void LogError(object message) { Host.Errors.Add(message + ""); Console.Error.WriteLine("Error: " + message); }
 	}
 
 	public static class Gizmos
