@@ -42,7 +42,10 @@ public static class Program
 				case "release": Host.Button(false); break;
 				case "click": GameObject.Find(word[1]).GetComponent<tk2dUIItem>().SimulateClick(); break;
 				case "inspect": Console.WriteLine(Inspect(word[1])); break;
-				case "load": LevelLoader.LoadLevel(word[1]); break;
+				case "load":
+					if (!Application.CanStreamedLevelBeLoaded(word[1])) throw new ArgumentException("no scene named " + word[1]);
+					LevelLoader.LoadLevel(word[1]);
+					break;
 				case "quit": return false;
 				default: Console.WriteLine("Unknown command: " + line); break;
 			}

@@ -16,8 +16,9 @@ public static partial class Scenes
 
 	/// <summary>
 	/// Starts as the program does: the first scene's Game object, kept across loads, then the scene the arguments
-	/// name. Arguments: [scene] [--platform PC|Android|IOS] [--dev] [--demo] [--difficulty N] [--stage N] [--practice]
-	/// [--language eng|rus|fra] (the language chosen in the scene; the system's when not given).
+	/// name, else the Tutorial on the first play and Game after it. Arguments: [scene] [--platform PC|Android|IOS] [--dev]
+	/// [--demo] [--difficulty N] [--stage N] [--practice] [--language eng|rus|fra] (the language chosen in the scene; the
+	/// system's when not given or unknown).
 	/// </summary>
 	public static void Boot(params string[] args)
 	{
@@ -25,13 +26,15 @@ public static partial class Scenes
 		var platform = (GamePlatform)Enum.Parse(typeof(GamePlatform), arg("--platform", "PC"));
 		Application.platform = platform == GamePlatform.Android ? RuntimePlatform.Android : platform == GamePlatform.IOS ? RuntimePlatform.IPhonePlayer : RuntimePlatform.LinuxPlayer;
 		Game.Difficulty = int.Parse(arg("--difficulty", "1"));
+		Language language;
+		if (!Enum.TryParse(arg("--language", "auto"), out language)) Console.WriteLine("Unknown language " + arg("--language", "") + ": the system's is used");
 		Host.Scene("Game", GameScene);
 		Host.Scene("Tutorial", TutorialScene);
 		Host.Scene("Shop", ShopScene);
 		Host.Scene("Final", () => Obj("Final"));
 		Host.Build(() => BuildGame(platform, args.Contains("--dev"), args.Contains("--demo"), args.Contains("--practice"), int.Parse(arg("--stage", "0")),
-			(Language)Enum.Parse(typeof(Language), arg("--language", "auto"))));
-		Application.LoadLevel(args.Length > 0 && !args[0].StartsWith("--") ? args[0] : "Game");
+			language));
+		Application.LoadLevel(args.Length > 0 && !args[0].StartsWith("--") ? args[0] : Game.Level.FirstTimePlay ? "Tutorial" : "Game");
 	}
 
 	static void BuildGame(GamePlatform platform, bool dev, bool demo, bool practice, int stage, Language language)

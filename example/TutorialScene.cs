@@ -68,10 +68,10 @@ public static partial class Scenes
 		foreach (GameObject s in stages) Off(s);
 	}
 
-	/// <summary>The named lines, each with its name as its English text, then the other fields.</summary>
+	/// <summary>The named lines, each with its name as its text (suffixed with the language but in English), then the other fields.</summary>
 	static object[] Lines(params object[] fields)
 	{
-		return fields.TakeWhile(f => f is string && ((string)f).EndsWith("_Text")).SelectMany(n => new[] { n, new LocalizedText { _eng = (string)n } })
+		return fields.TakeWhile(f => f is string && ((string)f).EndsWith("_Text")).SelectMany(n => new[] { n, new LocalizedText { _eng = (string)n, _rus = n + "_rus", _fra = n + "_fra" } })
 			.Concat(fields.SkipWhile(f => f is string && ((string)f).EndsWith("_Text"))).ToArray();
 	}
 

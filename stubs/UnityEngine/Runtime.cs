@@ -119,6 +119,7 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { Host.LoadScene(Host.Scenes.FindIndex(s => s.Key == name)); }
 		public static void LoadLevel(int index) { Host.LoadScene(index); }
+		public static bool CanStreamedLevelBeLoaded(string name) { return Host.Scenes.Exists(s => s.Key == name); }
 
 		/// <summary>No renderer here: writes a blank (black) PNG of the screen size times the factor.</summary>
 		public static void CaptureScreenshot(string filename, int superSize = 1)
