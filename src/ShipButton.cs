@@ -53,7 +53,8 @@ public class ShipButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// An owned ship is chosen; otherwise Unlock buys it if the money is there, once its difficulty is beaten.
+	/// An owned ship is chosen; once its difficulty is beaten, Unlock buys it if not owned and the money is there,
+	/// and tests the all-ships achievement either way.
 	/// </summary>
 	public void OnBuyClick()
 	{
@@ -61,7 +62,7 @@ public class ShipButton : MonoBehaviour
 		{
 			Game.Upgrade.CurrentShip = _ship;
 		}
-		else if (_ship.DifficultyConditionSatisfied)
+		if (_ship.DifficultyConditionSatisfied)
 		{
 			_ship.Unlock();
 		}

@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
 	{
 		Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
 		Host.Reset();
+		UnlockAnimation.UnlockList.Clear();
 		foreach (string track in new[] { "Infiltration", "Porridge", "LucidDreams", "BossEwj", "MomentOfTruth", "Boss3", "StreetWise", "Dash" })
 			WriteWav(track, 2, 0);
 	}

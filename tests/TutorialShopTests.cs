@@ -77,4 +77,53 @@ public class TutorialShopTests : GameTest
 		Assert.Equal("1/3", GameObject.Find("WeaponsBar").GetComponentInChildren<tk2dTextMesh>().text);
 		Assert.Equal("600", GameObject.Find("WeaponsBar").GetComponentsInChildren<tk2dTextMesh>().Last().text);
 	}
+
+	[Fact]
+	public void TheInAppShopSellsOnlyAPaidPackAVideoOnlyWhenFilledAndCloses()
+	{
+		Scenes.Boot("Shop", "--platform", "Android");
+		Play("wait 0.1;click HealthUpgrade;click CoinPack1;click CoinPack2;click CoinPack3;click CoinPack4;click NoAds;click Restore");
+		SA_Singleton<UM_InAppPurchaseManager>.instance.Pay("coin_pack_2");
+		Play("wait 0.1;click Video");
+		Assert.Equal(5000, Game.Money.Current);
+		Assert.True(GameObject.Find("NoVideo"));
+		AdColony.Fill = true;
+		Play("click Video");
+		AdColony.Fill = false;
+		Assert.True(Game.Money.Current > 5000);
+		Play("click Close");
+		Assert.False(Object("InAppShop").activeSelf || Object("Oops").activeSelf);
+	}
+
+	[Fact]
+	public void TheShopShowsTheBalanceItOpensWithAndFollowsIt()
+	{
+		Scenes.Boot("Game", "--dev");
+		Play("key M;load Shop;wait 1");
+		Assert.Equal("1000", GameObject.Find("Money").GetComponent<tk2dTextMesh>().text);
+		Play("click Next;click Buy");
+		Assert.Equal("0", GameObject.Find("Money").GetComponent<tk2dTextMesh>().text);
+	}
+
+	[Fact]
+	public void ChoosingAnOwnedShipGivesTheAllShipsAchievementOnceEveryShipIsOwned()
+	{
+		Scenes.Boot("Shop", "--dev");
+		Play("key M;click Next;click Buy;key P;click Next;click Buy");
+		Assert.True(SA_Singleton<UM_GameServiceManager>.instance.IsAchievementUnlocked("unlock_all_ships"));
+	}
+
+	[Fact]
+	public void TheShopShowsEachShipABeatenDifficultyUnlockedInTurnAndEmptiesTheQueue()
+	{
+		Scenes.Boot("Game", "--dev");
+		Play("key P;load Shop;wait 1");
+		Assert.Equal("Rocket", GameObject.Find("UnlockAnimation").GetComponent<tk2dSprite>().SpriteName);
+		Assert.Equal("Rocket", GameObject.Find("UnlockedName").GetComponent<tk2dTextMesh>().text);
+		Play("wait 2");
+		Assert.Equal("Magnet", GameObject.Find("UnlockedName").GetComponent<tk2dTextMesh>().text);
+		Play("wait 2");
+		Assert.False(GameObject.Find("UnlockAnimation"));
+		Assert.Empty(UnlockAnimation.UnlockList);
+	}
 }
