@@ -12,7 +12,6 @@ public class FlashSprite : MonoBehaviour
 
 	private FlashAnimation _currentAnimation;
 	private float _frame;
-	private readonly Dictionary<string, int> _variants = new Dictionary<string, int>();
 
 	public FlashAnimation CurrentAnimation
 	{
@@ -28,7 +27,6 @@ public class FlashSprite : MonoBehaviour
 
 	public int CurrentFrame
 	{
-		get { return (int)_frame; }
 		set { _frame = value; }
 	}
 
@@ -44,18 +42,13 @@ public class FlashSprite : MonoBehaviour
 		{
 			_frame = 0f;
 		}
-		if (!keepVariants)
-		{
-			_variants.Clear();
-		}
 	}
 
 	/// <summary>
-	/// Chooses which image of a named symbol the animation shows.
+	/// Chooses which image of a named symbol the animation shows; no renderer here shows it.
 	/// </summary>
 	public void SetVariant(string symbol, int index)
 	{
-		_variants[symbol] = index;
 	}
 
 	private void Update()

@@ -21,6 +21,5 @@ public class ObjectSkill : ActiveSkill
 		yield return StartCoroutine(DepleteEnergy(Duration));
 		SkillObject.SetActive(false);
 		IsActivated = false;
-		Energy = 0;
 	}
 }

@@ -8,9 +8,7 @@ public class ParticleBullet
 	private Vector2 _position;
 	private Vector2 _velocity;
 
-	public ParticleBulletBehaviour Behaviour { get; private set; }
 	public ParticleBulletType Type { get; private set; }
-	public Color Color { get; private set; }
 	public bool Indestructable { get; set; }
 	public bool IsGrazed { get; set; }
 	public bool IsAlive { get; private set; }
@@ -50,7 +48,6 @@ public class ParticleBullet
 
 	public ParticleBullet SetBehaviour(ParticleBulletBehaviour behaviour)
 	{
-		Behaviour = behaviour;
 		return this;
 	}
 
@@ -62,7 +59,6 @@ public class ParticleBullet
 
 	public ParticleBullet SetColor(Color color)
 	{
-		Color = color;
 		return this;
 	}
 

@@ -22,7 +22,6 @@ public class Tutorial : MonoBehaviour
 		Main = this;
 		Dialog = _dialog;
 		Game.Tutorial = this;
-		IsTutorialSkiped = false;
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ public class UpgradeManager : MonoBehaviour
 		get
 		{
 			string id = PlayerPrefs.GetString("CurrentShip", Ships[0].ID);
-			return Array.Find(Ships, ship => ship.ID == id) ?? Ships[0];
+			return Array.Find(Ships, ship => ship.ID == id);
 		}
 		set { PlayerPrefs.SetString("CurrentShip", value.ID); }
 	}

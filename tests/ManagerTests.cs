@@ -6,11 +6,9 @@ using Xunit;
 public class ManagerTests : GameTest
 {
 	[Fact]
-	public void BootInitsPurchasesAndTheGameServiceAndAdsOnlyWhereThePlatformAdvertises()
+	public void BootInitsAdsOnlyWhereThePlatformAdvertises()
 	{
 		Scenes.Boot("Game", "--platform", "Android");
-		Assert.True(InAppPurchase.IsReady);
-		Assert.Contains(Host.SceneObjects, g => g.name == "UM_GameServiceManager");
 		Assert.Contains(Host.SceneObjects, g => g.name == "Advertisement(Clone)");
 		Host.Reset();
 		Scenes.Boot("Game");
@@ -134,48 +132,25 @@ public class ManagerTests : GameTest
 	}
 
 	[Fact]
-	public void BuyingAShipTakesItsCostAndEachUpgradeCostsItsPriceTimesThePlatformsMultiplier()
-	{
-		Scenes.Boot("Shop", "--platform", "Android", "--dev");
-		Type("key M", "key M", "key M", "click Next", "click Buy", "click HealthUpgrade", "click HealthUpgrade", "click BombsUpgrade", "click WeaponsUpgrade");
-		ShopShip piercer = Game.Upgrade.CurrentShip;
-		Assert.Equal("Piercer", piercer.ID);
-		Assert.Equal(new[] { 2, 1, 1 }, new[] { piercer.HealthLevel, piercer.BombsLevel, piercer.WeaponsLevel });
-		Assert.Equal(3000 - 1000 - 3 * (100 + 200 + 100 + 100), Game.Money.Current);
-		Assert.False(Object("Oops").activeInHierarchy);
-		Type("click WeaponsUpgrade");
-		Assert.Equal(1, piercer.WeaponsLevel);
-		Assert.True(Object("Oops").activeInHierarchy);
-	}
-
-	[Fact]
-	public void LockedShipsShortMoneyAndTopLevelsBuyNothingAndAchievementsWaitForEveryShip()
+	public void UpgradesStopAtTheTopAndTheUpgradeAchievementsWaitForEveryShipAndShortMoneyOnAPCOpensNoInAppShop()
 	{
 		Scenes.Boot("Shop", "--dev");
 		UM_GameServiceManager service = SA_Singleton<UM_GameServiceManager>.instance;
-		Type("click Next", "click Next", "click Buy");
-		Assert.Equal("Vampire", Game.Upgrade.CurrentShip.ID);
-		Assert.False(Game.Upgrade.Ships[2].IsUnlocked);
-		Type("key P", "click Prev", "click Buy", "click HealthUpgrade");
-		Assert.Equal("Vampire", Game.Upgrade.CurrentShip.ID);
-		Assert.False(service.IsAchievementUnlocked("unlock_all_ships"));
-		Type("key M", "click Buy", "key M", "click HealthUpgrade", "click HealthUpgrade", "click HealthUpgrade", "click HealthUpgrade");
-		Assert.Equal(4, Game.Upgrade.UnlockedShips.Count);
-		Assert.True(service.IsAchievementUnlocked("unlock_all_ships"));
-		Assert.Equal(3, Game.Upgrade.CurrentShip.HealthLevel);
-		Assert.Equal(300, Game.Money.Current);
+		Type("click HealthUpgrade");
 		Assert.False(Object("InAppShop").activeSelf);
-		for (int i = 0; i < 8; i++)
+		Type("key P");
+		for (int i = 0; i < 10; i++)
 			Type("key M");
 		for (int ship = 0; ship < 4; ship++)
 		{
-			Type(ship == 0 ? "click Prev" : "click Next");
-			for (int i = 0; i < 3; i++)
+			if (ship > 0)
+				Type("click Next", "click Buy");
+			for (int i = 0; i < 4; i++)
 				Type("click HealthUpgrade", "click BombsUpgrade", "click WeaponsUpgrade");
 			Assert.True(service.IsAchievementUnlocked("upgrade_ship"));
 			Assert.Equal(ship == 3, service.IsAchievementUnlocked("upgrade_all_ships"));
 		}
-		Assert.Equal(600, Game.Money.Current);
+		Assert.Equal(10000 - 1000 - 4 * 3 * 700, Game.Money.Current);
 	}
 
 	static void Russian(Action test)

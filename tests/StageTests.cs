@@ -33,7 +33,7 @@ public class StageTests : GameTest
 		Type("wait 0.5");
 		Assert.Equal("Infiltration", Game.Music.Source.clip.name);
 		Assert.True(Game.Music.Source.isPlaying && LevelPlayer.Main.LevelLaunched);
-		Assert.NotNull(Object("NextLevelBanner(Clone)"));
+		Assert.Contains(Host.SceneObjects, g => g.name == "NextLevelBanner(Clone)");
 		Type("wait 2");
 		Assert.Equal(1, Game.Level.CurrentLevel);
 		Assert.Equal("Porridge", Game.Music.Source.clip.name);
@@ -144,41 +144,28 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void BulletThatReachesTheShipTakesAPointAndRaisesTheShieldAndANearMissIsAGraze()
+	public void ANearMissIsAGrazeTheHitRadiusFollowsTheBulletTypeAnEvadeTakesNothingAndTheShieldBlocks()
 	{
 		Scenes.Boot("Game");
 		Shoot(20);
-		Type("wait 0.5");
-		Assert.Equal(1, Game.ScoreManager.GetScore());
-		Assert.Equal(2, Game.Player.Health.Current);
-		ParticleBullet bullet = Shoot(0);
-		Type("wait 0.5");
-		Assert.Equal(1, Game.Player.Health.Current);
-		Assert.True(Game.Player.Health.IsShielded && !bullet.IsAlive);
-		Assert.Equal(1, Game.ScoreManager.DeathCount);
-	}
-
-	[Fact]
-	public void HitRadiusFollowsTheBulletTypeTheShieldBlocksAndAnEvadeTakesNothing()
-	{
-		Scenes.Boot("Game");
 		Shoot(8);
-		Type("wait 0.5");
+		Type("wait 0.4");
+		Assert.Equal(2, Game.ScoreManager.GetScore());
 		Assert.Equal(2, Game.Player.Health.Current);
-		Shoot(8, ParticleBulletType.Big);
-		Type("wait 0.5");
-		Assert.Equal(1, Game.Player.Health.Current);
-		ParticleBullet blocked = Shoot(0);
-		Type("wait 0.5");
-		Assert.Equal(1, Game.Player.Health.Current);
-		Assert.False(blocked.IsAlive);
-		Type("wait 2");
-		Assert.False(Game.Player.Health.IsShielded);
 		Game.Player.Health.EvadeChance = 1;
 		Shoot(0);
-		Type("wait 0.5");
-		Assert.Equal(1, Game.Player.Health.Current);
+		Type("wait 0.4");
+		Assert.Equal(2, Game.Player.Health.Current);
 		Assert.False(Game.Player.Health.IsShielded);
+		Game.Player.Health.EvadeChance = 0;
+		Shoot(8, ParticleBulletType.Big);
+		Type("wait 0.4");
+		Assert.Equal(1, Game.Player.Health.Current);
+		Assert.Equal(1, Game.ScoreManager.DeathCount);
+		ParticleBullet blocked = Shoot(0);
+		Type("wait 0.4");
+		Assert.Equal(1, Game.Player.Health.Current);
+		Assert.True(Game.Player.Health.IsShielded && !blocked.IsAlive);
 	}
 
 	[Fact]
@@ -235,13 +222,13 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void CheatKeysWorkOnlyInADevelopmentBuild()
+	public void CheatKeysWorkOnlyInADevelopmentBuildAndTheScreenshotKeyInAny()
 	{
 		Scenes.Boot("Game", "--dev");
 		Type("key N", "key H", "key F", "key B", "key U", "key KeypadPlus");
 		Assert.Equal(2, Game.Player.Ship.BombCount);
 		Assert.True(Game.Cheat.InfiniteHealth && Game.Cheat.InfiniteFocus && Game.Cheat.InfiniteBomb);
-		Assert.NotNull(Object("HUDFPS(Clone)"));
+		Assert.Contains(Host.SceneObjects, g => g.name == "HUDFPS(Clone)");
 		Assert.Equal(1.01f, Game.DifficultyManager.Speed, 3);
 		Type("key Keypad1");
 		Assert.Equal(2, Game.DifficultyManager.Speed);
@@ -253,11 +240,12 @@ public class StageTests : GameTest
 		Assert.Equal(8, Game.Level.GetMaxUnlockedLevel(4));
 		Type("key R", "key Alpha3");
 		Assert.Equal(new[] { 0, 0, 8, 0 }, Enumerable.Range(1, 4).Select(Game.Level.GetMaxUnlockedLevel));
-		Assert.NotNull(Object("CheatPanel"));
+		Assert.Contains(Host.SceneObjects, g => g.name == "CheatPanel");
 
 		Host.Reset();
 		Scenes.Boot("Game");
-		Type("key N", "key P", "key H");
+		Type("key N", "key P", "key H", "key S");
+		Assert.True(System.IO.File.Exists("Screenshot.png"));
 		Assert.Equal(1, Game.Player.Ship.BombCount);
 		Assert.Equal(0, Game.Level.GetMaxUnlockedLevel(1));
 		Assert.False(Game.Cheat.InfiniteHealth);

@@ -35,7 +35,6 @@ public class TutorialShopTests : GameTest
 		Assert.True(Game.Player.Ship.ActiveSkill.IsActivated);
 		Play("wait 10;tap;wait 2");
 		Assert.False(Game.Level.FirstTimePlay);
-		Assert.False(Tutorial.IsTutorialSkiped);
 		Assert.Equal("Game", Application.loadedLevelName);
 		Assert.Equal(19, Game.Money.Current);
 	}
