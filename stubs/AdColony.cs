@@ -4,7 +4,6 @@ using System;
 public static class AdColony
 {
 	public static bool Fill;
-	public static int Amount = 100;
 
 	public static event Action<bool> OnVideoFinished;
 	public static event Action<bool, string, int> OnV4VCResult;
@@ -21,6 +20,6 @@ public static class AdColony
 	public static void ShowV4VC(bool popup)
 	{
 		ShowVideoAd();
-		if (Fill && OnV4VCResult != null) OnV4VCResult(true, "coins", Amount);
+		if (Fill && OnV4VCResult != null) OnV4VCResult(true, "coins", 100);
 	}
 }

@@ -1,5 +1,5 @@
 // Stands in for NGUI's AnimationOrTween namespace (src only names it in a using).
 namespace AnimationOrTween
 {
-	public enum Direction { Reverse = -1, Toggle, Forward }
+	public enum Direction { }
 }

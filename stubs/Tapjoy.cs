@@ -1,4 +1,4 @@
-// Stands in for the Tapjoy ad SDK (TapjoyUnity): no ad to show unless a test turns Fill on.
+// Stands in for the Tapjoy ad SDK (TapjoyUnity): no ad to show.
 using System;
 
 namespace TapjoyUnity
@@ -12,14 +12,11 @@ namespace TapjoyUnity
 
 	public class TJPlacement
 	{
-		public static bool Fill;
-
 		public static event Action<TJPlacement> OnRequestSuccess;
 		public static event Action<TJPlacement, string> OnRequestFailure;
 		public static event Action<TJPlacement> OnContentDismiss;
 
 		private string _name;
-		private bool _available;
 
 		public static TJPlacement CreatePlacement(string name)
 		{
@@ -33,14 +30,12 @@ namespace TapjoyUnity
 
 		public bool IsContentAvailable()
 		{
-			return _available;
+			return false;
 		}
 
 		public void RequestContent()
 		{
-			_available = Fill;
-			if (Fill && OnRequestSuccess != null) OnRequestSuccess(this);
-			if (!Fill && OnRequestFailure != null) OnRequestFailure(this, "No fill");
+			if (OnRequestFailure != null) OnRequestFailure(this, "No fill");
 		}
 
 		public void ShowContent()

@@ -44,7 +44,6 @@ public class tk2dSpriteCollectionData : ScriptableObject
 [Serializable]
 public class tk2dSpriteAnimationFrame
 {
-	public int spriteId;
 }
 
 [Serializable]
@@ -75,13 +74,11 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public tk2dSpriteAnimationClip CurrentClip
 	{
 		get { return _clip ?? DefaultClip; }
-		set { _clip = value; }
 	}
 
 	public int CurrentFrame
 	{
 		get { return (int)_frame; }
-		set { _frame = value; }
 	}
 
 	void Start()

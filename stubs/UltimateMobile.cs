@@ -72,7 +72,7 @@ public class UM_InAppPurchaseManager : SA_Singleton<UM_InAppPurchaseManager>
 
 	public UM_InAppProduct GetProductById(string id)
 	{
-		return new UM_InAppProduct { id = id, IsConsumable = id != "no_ads" };
+		return new UM_InAppProduct { id = id };
 	}
 
 	void Update()

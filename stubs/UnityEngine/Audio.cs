@@ -4,19 +4,13 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum FFTWindow { Rectangular, BlackmanHarris }
+	public enum FFTWindow { BlackmanHarris }
 
 	public class AudioClip : Object
 	{
 		public int frequency, samples, channels;
 		internal float[] Data;
 		public float length { get { return (float)samples / frequency; } }
-
-		public bool GetData(float[] data, int offsetSamples)
-		{
-			Array.Copy(Data, offsetSamples * channels, data, 0, Math.Min(data.Length, Data.Length - offsetSamples * channels));
-			return true;
-		}
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
@@ -91,7 +85,7 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++)
 			{
 				double x = 2 * Math.PI * i / (n - 1);
-				double w = window == FFTWindow.BlackmanHarris ? 0.35875 - 0.48829 * Math.Cos(x) + 0.14128 * Math.Cos(2 * x) - 0.01168 * Math.Cos(3 * x) : 1;
+				double w = 0.35875 - 0.48829 * Math.Cos(x) + 0.14128 * Math.Cos(2 * x) - 0.01168 * Math.Cos(3 * x);
 				int s = end - n + i;
 				sum += w;
 				if (_playing && s >= 0 && s < clip.samples) re[i] = w * clip.Data[s * clip.channels + Math.Min(channel, clip.channels - 1)] * volume;

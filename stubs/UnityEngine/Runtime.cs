@@ -20,11 +20,10 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		Keypad0, Keypad1, Keypad2, KeypadPlus, KeypadMinus, Return, Space, Escape
+		B, F, H, M, N, P, R, S, U, Alpha1, Alpha2, Alpha3, Alpha4,
+		Keypad0, Keypad1, Keypad2, KeypadPlus, KeypadMinus, Return
 	}
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary }
 	public struct Touch
 	{
 		public Vector2 position;
@@ -87,15 +86,11 @@ namespace UnityEngine
 				o = Host.Prefab(new GameObject(path)).AddComponent(typeof(T));
 			return (T)(Cache[path + typeof(T)] = o);
 		}
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			if (systemTypeInstance != typeof(AudioClip) || !Directory.Exists("Resources/" + path)) return new Object[0];
-			return Directory.GetFiles("Resources/" + path, "*.wav").Select(f => (Object)AudioClip.ReadWav(f)).ToArray();
-		}
+		public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest { asset = Load<T>(path) }; }
 	}
 
-	public enum RuntimePlatform { WindowsEditor, WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
+	public enum RuntimePlatform { WindowsEditor, LinuxPlayer, Android, IPhonePlayer }
 	public enum SystemLanguage { English, French, German, Russian, Spanish, Unknown }
 
 	public static class Application
@@ -177,5 +172,5 @@ namespace UnityEngine
 		public static void DrawWireSphere(Vector3 center, float radius) { }
 	}
 
-	public enum TransparencySortMode { Default, Perspective, Orthographic }
+	public enum TransparencySortMode { Default, Perspective }
 }
