@@ -91,7 +91,7 @@ namespace UnityEngine
 	}
 
 	public enum RuntimePlatform { WindowsEditor, LinuxPlayer, Android, IPhonePlayer }
-	public enum SystemLanguage { English, French, German, Russian, Spanish, Unknown }
+	public enum SystemLanguage { French, Russian, Unknown }
 
 	public static class Application
 	{
