@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using LevelParserV3;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public static partial class Scenes
 {
@@ -67,7 +66,7 @@ public static partial class Scenes
 		foreach (GameObject s in stages) Off(s);
 	}
 
-	/// <summary>The named lines, each with its name as its text (suffixed with the language but in English), then the other fields.</summary>
+	/// <summary>The named lines, each with its name as its English text and with _rus or _fra added for the others, then the other fields.</summary>
 	static object[] Lines(params object[] fields)
 	{
 		return fields.TakeWhile(f => f is string && ((string)f).EndsWith("_Text")).SelectMany(n => new[] { n, new LocalizedText { _eng = (string)n, _rus = n + "_rus", _fra = n + "_fra" } })

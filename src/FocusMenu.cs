@@ -58,7 +58,7 @@ public class FocusMenu : MonoBehaviour
 
         if (TargetSpeed == SlowSpeed)
         {
-            // The panels come back from where the last hide moved them, its tweens being over by now.
+            // While slowed, the panels stand where they were, wherever the last hide moved them.
             SkillPanel.transform.localPosition = _skillPanelPosition;
             BombPanel.transform.localPosition = _bombPanelPosition;
             MenuHolder.SetActive(true);
