@@ -137,7 +137,8 @@ public class Advertisement : MonoBehaviour
 				if (_showAfterRequest)
 				{
 					Debug.Log("Show After Request");
-					Show(_currentPlacementID);
+					// Show has already begun the ad, so only the Tapjoy content is shown here.
+					TapjoyShow();
 				}
 			}
 		}

@@ -138,7 +138,12 @@ public class Bullet : MonoBehaviour
 			var hitColliders = Physics.OverlapSphere(transform.position, SplashRadius, Target);
 			foreach (Collider collider in hitColliders)
 			{
-				ApplyDamageOnTarget(collider.attachedRigidbody.gameObject);
+				// An enemy with several colliders in the radius is damaged once.
+				if (!_hitedEnemies.Contains(collider.attachedRigidbody.gameObject))
+				{
+					_hitedEnemies.Add(collider.attachedRigidbody.gameObject);
+					ApplyDamageOnTarget(collider.attachedRigidbody.gameObject);
+				}
 			}
 		}
 		

@@ -20,6 +20,7 @@ public class FocusMenu : MonoBehaviour
     private const float SlowSpeed = 0.1f;
     private float _forcedSpeedUp = 1f;
     private bool _isAnimating;
+    private float _slowDownTime;
     private Vector3 _skillPanelPosition, _bombPanelPosition;
 
     private void Start()
@@ -61,7 +62,8 @@ public class FocusMenu : MonoBehaviour
             // While slowed, the panels stand where they were, wherever the last hide moved them.
             SkillPanel.transform.localPosition = _skillPanelPosition;
             BombPanel.transform.localPosition = _bombPanelPosition;
-            MenuHolder.SetActive(true);
+            // Only after ShowMenu's delay, so a quick tap does not flash the menu.
+            MenuHolder.SetActive(Time.unscaledTime - _slowDownTime >= .75f);
         }
 
         // The fade is hidden near full speed; below that its alpha rises as time slows, e.g. scale
@@ -112,6 +114,7 @@ public class FocusMenu : MonoBehaviour
         if (TargetSpeed != SlowSpeed)
         {
             TargetSpeed = SlowSpeed;
+            _slowDownTime = Time.unscaledTime;
             StartCoroutine(ShowMenu());
         }
     }
@@ -224,8 +227,10 @@ public class FocusMenu : MonoBehaviour
             }
             ForceSpeedUp();
             BombPanelIcon.Play("BombExplodeAnim");
-            // This adds another handler on every bomb, and earlier ones are never removed.
-            BombPanelIcon.AnimationCompleted += (a, b) => { BombPanelIcon.Play("BombAnim"); };
+            // The handler removes itself, so handlers do not pile up over several bombs.
+            System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> onExploded = null;
+            onExploded = (a, b) => { BombPanelIcon.AnimationCompleted -= onExploded; BombPanelIcon.Play("BombAnim"); };
+            BombPanelIcon.AnimationCompleted += onExploded;
             NEvent.Dispatch(Game.GameObject, new BombEvent());
         }
     }

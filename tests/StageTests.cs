@@ -176,6 +176,8 @@ public class StageTests : GameTest
 		Enemy first = Spawn(200, 0);
 		Enemy boss = UObject.Instantiate(Game.Level.Bosses[3]).SetPosition(200, 150, 0);
 		Enemy near = Spawn(-110, 0), hit = Spawn(-200, 0), far = Spawn(-320, 0);
+		foreach (Enemy twoColliders in new[] { first, hit })
+			((GameObject)UObject.Instantiate(twoColliders.Image, twoColliders.transform.position, Quaternion.identity)).transform.SetParent(twoColliders.transform);
 		Type("wait 0.1");
 		Fire(1, 200);
 		Fire(2, -200);
