@@ -159,7 +159,7 @@ public class FocusMenu : MonoBehaviour
         }
 
         // Waits on unscaled time because the game is slowed during the hide.
-        yield return StartCoroutine(WaitIgnoreTImeScale(0.25f));
+        yield return StartCoroutine(WaitIgnoreTimeScale(0.25f));
         _isAnimating = false;
         MenuHolder.SetActive(false);
     }
@@ -207,11 +207,11 @@ public class FocusMenu : MonoBehaviour
         _isAnimating = false;
         // The menu appears only after a delay and only if still slowed, so a quick tap does not
         // flash it.
-        yield return StartCoroutine(WaitIgnoreTImeScale(.75f));
+        yield return StartCoroutine(WaitIgnoreTimeScale(.75f));
         if (TargetSpeed == SlowSpeed)
         {
             MenuHolder.SetActive(true);
-            yield return StartCoroutine(WaitIgnoreTImeScale(0.25f));
+            yield return StartCoroutine(WaitIgnoreTimeScale(0.25f));
             Game.Sound.PlaySound(SoundType.GameSkillMenuHit);
         }
     }
@@ -238,7 +238,7 @@ public class FocusMenu : MonoBehaviour
     /// <summary>
     /// Counts unscaled time so the wait works when timeScale is near zero.
     /// </summary>
-    IEnumerator WaitIgnoreTImeScale(float duration)
+    IEnumerator WaitIgnoreTimeScale(float duration)
     {
         var elapsedTime = 0f;
         while (elapsedTime < duration)

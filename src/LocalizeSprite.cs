@@ -17,15 +17,15 @@ public class LocalizeSprite : MonoBehaviour {
 	public void Localize(){
 
 
-		var _sprite = GetComponent<tk2dSprite>();
-		var currentSprite = _sprite.CurrentSprite.name;
+		var sprite = GetComponent<tk2dSprite>();
+		var currentSprite = sprite.CurrentSprite.name;
 		// A name localized before goes back to its base name, so the suffix is never added twice.
 		foreach (Language language in System.Enum.GetValues(typeof(Language)))
 			if (currentSprite.EndsWith("_" + language))
 				currentSprite = currentSprite.Substring(0, currentSprite.Length - language.ToString().Length - 1);
 		var localizedSprite = currentSprite + Game.Language.Suffix;
 		// An id of -1 means the collection has no localized sprite, so the base sprite stays.
-		if(_sprite.Collection.GetSpriteIdByName(localizedSprite)!=-1)
-			_sprite.SetSprite(localizedSprite);
+		if(sprite.Collection.GetSpriteIdByName(localizedSprite)!=-1)
+			sprite.SetSprite(localizedSprite);
 	}
 }

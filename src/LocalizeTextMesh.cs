@@ -39,10 +39,10 @@ public class LocalizedText
 	/// <summary>
 	/// A null LocalizedText converts to an empty string rather than null.
 	/// </summary>
-	public static implicit operator string(LocalizedText d) 
+	public static implicit operator string(LocalizedText localizedText) 
 	{
-		if (d != null)
-			return d.ToString();
+		if (localizedText != null)
+			return localizedText.ToString();
 		else
 			return string.Empty;
 	}

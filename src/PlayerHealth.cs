@@ -157,23 +157,23 @@ public class PlayerHealth : MonoBehaviour
 
     IEnumerator Shield()
     {
-        var _currentTime = Time.time;
-        var _startTime = Time.time;
-        var _previousTime = Time.time;
+        var currentTime = Time.time;
+        var startTime = Time.time;
+        var previousTime = Time.time;
 
         // The timer only advances while time is not paused, so a pause freezes the shield.
-        while(_currentTime < _startTime + ShieldTime) {
+        while(currentTime < startTime + ShieldTime) {
 
             if(Time.timeScale != 0) {
-                _currentTime += Time.time - _previousTime;
-                var t = (_currentTime - _startTime) / ShieldTime;
+                currentTime += Time.time - previousTime;
+                var t = (currentTime - startTime) / ShieldTime;
 
                 ChangeShieldSize(ShieldSizeCurve.Evaluate(t) * MaxShieldSize);
                 // Alpha fades from 1 to 0 over the shield time, quickly at the end.
                 ChangeShieldAlpha(easeInQuad(1, 0, t));
             }
 
-            _previousTime = Time.time;
+            previousTime = Time.time;
             yield return null;
         }
 

@@ -140,10 +140,10 @@ public class PlayerShip : MonoBehaviour
 
     public void UseSkill()
     {
-        var ass = GetComponent<ActiveSkill>();
-        if (ass != null)
+        var activeSkill = GetComponent<ActiveSkill>();
+        if (activeSkill != null)
         {
-            ass.Activate();
+            activeSkill.Activate();
         }
     }
 }

@@ -150,16 +150,16 @@ public class TutorialStage2 : TutorialStageBase
         MiratraTween.TweenPosition(Stars.transform, new TweenSettings<Vector3> { StartValue = Stars.transform.position, EndValue = Stars.transform.position + Vector3.up * 30f, Duration = 0.5f, IgnoreTimeScale = true });
         foreach (Transform child in Stars.transform)
         {
-            tk2dSprite component = child.GetComponent<tk2dSprite>();
+            tk2dSprite sprite = child.GetComponent<tk2dSprite>();
             // Flash and Back are left out of the fade; Back is hidden through its own Hide
             // handler.
-            if (component != null && component.name != "Flash" && component.name != "Back")
+            if (sprite != null && sprite.name != "Flash" && sprite.name != "Back")
             {
-                MiratraTween.TweenAlpha(component, new TweenSettings<float> { StartValue = 1f, Duration = 0.5f, IgnoreTimeScale = true });
+                MiratraTween.TweenAlpha(sprite, new TweenSettings<float> { StartValue = 1f, Duration = 0.5f, IgnoreTimeScale = true });
             }
-            if (component != null && component.name == "Back")
+            if (sprite != null && sprite.name == "Back")
             {
-                component.SendMessage("Hide");
+                sprite.SendMessage("Hide");
             }
         }
         yield return base.StartCoroutine(WaitForUnscaledSeconds(1f));

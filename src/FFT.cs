@@ -121,12 +121,12 @@ public class FFT
 					elem2 = elem2.NextElement;
 
 					//Calculate new values for the angles
-					float tempwTemp = wCurRe;
+					float wCurReTemp = wCurRe;
 
 					// Advances the twiddle factor by complex multiplication instead of calling Cos
 					// and Sin for every k.
 					wCurRe = wCurRe * wRe - wCurIm * wIm;
-					wCurIm = tempwTemp * wIm + wCurIm * wRe;
+					wCurIm = wCurReTemp * wIm + wCurIm * wRe;
 				}
 			}
 
