@@ -82,7 +82,7 @@ public class Bullet : MonoBehaviour
 		                                              Quaternion.Euler(
 			0, 
 			0, 
-			H.VectorAngle((Vector2)(nearestTarget - transform.position)) - 90),
+			H.VectorAngle(nearestTarget - transform.position) - 90),
 		                                              MaxHoming * Time.deltaTime);
 		GetComponent<Rigidbody>().velocity = transform.up * Speed;
 	}
@@ -123,7 +123,7 @@ public class Bullet : MonoBehaviour
 	{
 		if (EffectPrefab != null)
 		{
-			var effect = Instantiate(EffectPrefab) as GameObject;
+			var effect = Instantiate(EffectPrefab);
 			// Offset toward the camera so the effect draws in front of the target.
 			effect.transform.position = position + Vector3.back;
 		}

@@ -79,7 +79,7 @@ public class CheatManager : MonoBehaviour {
 			if(_hudfps != null)
 				Destroy(_hudfps.gameObject);
 			else
-				_hudfps = Instantiate(HUDFPSPrefab) as HUDFPS;
+				_hudfps = Instantiate(HUDFPSPrefab);
 		}
 
 

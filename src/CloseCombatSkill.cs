@@ -50,7 +50,7 @@ public class CloseCombatSkill : MonoBehaviour
             _isHitShineVisible = true;
             var isBossOrSubBoss = other.attachedRigidbody.gameObject.GetComponent<Boss>() != null;
             // Damage scales from 1x at weapon level 0 to 2x at max level.
-            var dps = (isBossOrSubBoss ? BossDPS : DPS) * Mathf.Lerp(1.0f, 2.0f, (float)Game.Upgrade.CurrentShip.WeaponsLevel / (float)Game.Upgrade.CurrentShip.MaxUpgradeLevel);
+            var dps = (isBossOrSubBoss ? BossDPS : DPS) * Mathf.Lerp(1.0f, 2.0f, (float)Game.Upgrade.CurrentShip.WeaponsLevel / Game.Upgrade.CurrentShip.MaxUpgradeLevel);
             NEvent.Dispatch(other.attachedRigidbody.gameObject, new HitEvent((int)(dps * Time.deltaTime), transform.position));
             var hp = other.attachedRigidbody.GetComponent<Health>();
             // A kill counts when the target reads zero health after this hit; bosses are excluded.

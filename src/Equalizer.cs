@@ -124,7 +124,7 @@ public class Equalizer : MonoBehaviour
 			_equalizerBars = new GameObject[BarCount];
 			for (int i = 0; i < BarCount; i++)
 			{
-				_equalizerBars[i] = Instantiate(EqualizerBarPrefab) as GameObject;
+				_equalizerBars[i] = Instantiate(EqualizerBarPrefab);
 				_equalizerBars[i].transform.SetParent(transform);
 				_equalizerBars[i].transform.localPosition = new Vector3((i + 0.5f) * BarWidth - Width / 2, 0);
 				_equalizerBars[i].transform.localScale = new Vector3(BarWidth, 0);

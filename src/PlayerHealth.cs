@@ -94,7 +94,7 @@ public class PlayerHealth : MonoBehaviour
             if (GrazeEffectPrefab != null)
             {
                 Game.Sound.PlaySound(SoundType.GameGraze);
-                Instantiate(GrazeEffectPrefab, (Vector3)bullet.TransformPosition, Quaternion.identity);
+                Instantiate(GrazeEffectPrefab, bullet.TransformPosition, Quaternion.identity);
             }
         }
     }

@@ -45,7 +45,7 @@ public class TutorialStage3 : TutorialStageBase
     {
         Array bulletTypes = Enum.GetValues(typeof(ParticleBulletType));
         // Runs until AfterBomb stops it by name, spawning about 33 bullets per second.
-        while ((true))
+        while (true)
         {
             Game.Sound.PlaySound(SoundType.TutorialBulletAppear);
             ParticleBullet bullet = Game.ParticleBullets.SpawnUnusedParticle(string.Empty);
@@ -53,7 +53,7 @@ public class TutorialStage3 : TutorialStageBase
             bullet.SetPosition(UnityEngine.Random.Range(-350f, 350f) * LevelParserV3.LevelScript.ar, UnityEngine.Random.Range(150f, 270f)).
                 SetBehaviour(ParticleBulletBehaviour.Cartesian).
                 SetVelocity(0f, UnityEngine.Random.Range(-25f, -50f)).
-                SetType((ParticleBulletType)(int)bulletTypes.GetValue(UnityEngine.Random.Range(0, bulletTypes.Length))).
+                SetType((ParticleBulletType)bulletTypes.GetValue(UnityEngine.Random.Range(0, bulletTypes.Length))).
                 SetColor(UnityEngine.Random.Range(0, 2) == 1 ? Color.red : Color.magenta);
             yield return new WaitForSeconds(0.03f);
         }

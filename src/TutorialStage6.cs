@@ -86,7 +86,7 @@ public class TutorialStage6 : TutorialStageBase
             bullet.SetPosition(UnityEngine.Random.Range(-440f, 440f), UnityEngine.Random.Range(150f, 270f)).
                 SetBehaviour(ParticleBulletBehaviour.Cartesian).
                 SetVelocity(0f, UnityEngine.Random.Range(-40f, -70f)).
-                SetType((ParticleBulletType)(int)bulletTypes.GetValue(UnityEngine.Random.Range(0, bulletTypes.Length))).
+                SetType((ParticleBulletType)bulletTypes.GetValue(UnityEngine.Random.Range(0, bulletTypes.Length))).
                 SetColor(UnityEngine.Random.Range(0, 2) == 1 ? Color.red : Color.magenta);
         }
     }
