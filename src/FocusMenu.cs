@@ -132,8 +132,7 @@ public class FocusMenu : MonoBehaviour
     {
         var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         // Casts only against the layer named "Button".
-        var overButton = Physics.Raycast(ray, float.MaxValue, 1 << LayerMask.NameToLayer("Button"));
-        return overButton;
+        return Physics.Raycast(ray, float.MaxValue, 1 << LayerMask.NameToLayer("Button"));
     }
 
     private IEnumerator HideMenu()

@@ -40,7 +40,7 @@ public class LanguageManager : MonoBehaviour
     {
         // English uses unsuffixed asset names; other languages append "_" and the enum name, e.g.
         // "_rus".
-        get { return CurrentLanguage.ToString() == "eng" ? "" : "_" + CurrentLanguage; }
+        get { return CurrentLanguage == Language.eng ? "" : "_" + CurrentLanguage; }
     }
 
     /// <summary>

@@ -79,15 +79,12 @@ public class LevelManager : MonoBehaviour
 
 	public Enemy SpawnEnemy()
 	{
-		Enemy enemy = EnemyPrefab.Clone();
-		return enemy;
+		return EnemyPrefab.Clone();
 	}
 
 	public Laser CreateLaser()
 	{
-		Laser laser = Instantiate(LaserPrefab);
-
-		return laser;
+		return Instantiate(LaserPrefab);
 	}
 
 

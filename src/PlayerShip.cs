@@ -86,11 +86,8 @@ public class PlayerShip : MonoBehaviour
 
     Vector2 GetFieldHalfSize()
     {
-        Vector2 halfSize;
         // Half width follows the script's shw value; half height is fixed.
-        halfSize = new Vector2(LevelParserV3.LevelScript.shw * 1.05f - 55, 241.49998f);    
-        
-        return halfSize;
+        return new Vector2(LevelParserV3.LevelScript.shw * 1.05f - 55, 241.49998f);
     }
 
     Vector3 MoveWithMouse()
